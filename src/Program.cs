@@ -44,8 +44,7 @@ namespace ConsoleApp1
 
 
                 Console.WriteLine("\nupdate! Press any key to quit");
-                // ReadLine waits for Enter, not any key.
-                Console.ReadLine();
+                Console.ReadKey();
             }
         }
     }
